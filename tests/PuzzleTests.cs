@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.Linq;
+using PuzzleGame;
+using Xunit;
+
+public class PuzzleTests
+{
+	List<string> events = new List<string> ();
+
+	// The tutorial: Ids 39 and 41 (Idx 40 and 42) are the matches to take, 35 and 37 (Idx 36 and
+	// 38) the edges where they close the rectangle.
+	Puzzle Tutorial()
+	{
+		var puzzle = new Puzzle (new LevelManager ().LoadLevel (-1));
+		puzzle.onPuzzleChanged += () => events.Add ("changed");
+		puzzle.onCannotMove += () => events.Add ("cannot move");
+		puzzle.onLevelWon += () => events.Add ("won");
+		return puzzle;
+	}
+
+	void Tap(Puzzle puzzle, params int[] ids)
+	{
+		foreach (int id in ids)
+			puzzle.ProcessEdge (puzzle.GetEdges () [id]);
+	}
+
+	[Fact]
+	public void TheTutorialHasTheEdgesItsStepsCircle()
+	{
+		var edges = Tutorial ().GetEdges ();
+		Assert.True (edges.Count >= 42);
+		Assert.True (edges [39].IsMatch && edges [41].IsMatch && edges [39].IsInitial);
+		Assert.False (edges [35].IsMatch || edges [37].IsMatch);
+	}
+
+	[Fact]
+	public void NoLevelGivesAnEmptyPuzzleThatStillFits()
+	{
+		Assert.Null (new LevelManager ().LoadLevel (29));
+		var puzzle = new Puzzle (null);
+		Assert.Empty (puzzle.GetEdges ());
+		Assert.Equal (480, LetterBox.Compute (puzzle.GetWidth (), puzzle.GetHeight (), 760, 480).Height);
+	}
+
+	[Fact]
+	public void ATakeIsLimitedToNumMatchesButAPlacedMatchCanAlwaysBeTakenBack()
+	{
+		var puzzle = Tutorial ();
+		Tap (puzzle, 39);
+		Assert.False (puzzle.GetEdges () [39].IsMatch);
+		Assert.Equal (1, puzzle.NumUnusedMathces);
+		Assert.Equal (new[] { "changed" }, events);
+
+		Tap (puzzle, 41, 10);
+		Assert.Equal ("cannot move", events.Last ());
+		Assert.True (puzzle.GetEdges () [10].IsMatch);
+
+		Tap (puzzle, 0, 0);
+		Assert.Equal (2, puzzle.NumUnusedMathces);
+	}
+
+	[Fact]
+	public void PlacingWithNothingHeldCannotMove()
+	{
+		var puzzle = Tutorial ();
+		Tap (puzzle, 35);
+		Assert.Equal (new[] { "cannot move" }, events);
+		Assert.False (puzzle.GetEdges () [35].IsMatch);
+	}
+
+	[Fact]
+	public void ALevelIsWonOnlyWhenTheLayoutIsASolution()
+	{
+		var puzzle = Tutorial ();
+		Tap (puzzle, 39, 41, 35, 0);
+		Assert.DoesNotContain ("won", events);
+		Tap (puzzle, 0, 37);
+		Assert.Equal ("won", events.Last ());
+		Assert.Equal (0, puzzle.NumUnusedMathces);
+	}
+
+	[Fact]
+	public void TheHintShowsASolutionAndPutsTheStartBack()
+	{
+		var puzzle = Tutorial ();
+		Tap (puzzle, 39);
+		puzzle.LoadSolution (0);
+		Assert.True (puzzle.GetEdges () [35].IsMatch && puzzle.GetEdges () [37].IsMatch);
+		Assert.Equal (0, puzzle.NumUnusedMathces);
+		puzzle.LoadInitial ();
+		Assert.True (puzzle.GetEdges () [39].IsMatch && !puzzle.GetEdges () [35].IsMatch);
+	}
+
+	[Fact]
+	public void TheLetterBoxIsCentredOnTheSpareSide()
+	{
+		var wide = LetterBox.Compute (6, 3, 760, 480);
+		Assert.Equal (new[] { 760f, 380f, 0f, 50f }, new[] { wide.Width, wide.Height, wide.Corner.x, wide.Corner.y });
+		var tall = LetterBox.Compute (2, 2, 800, 480);
+		Assert.Equal (new[] { 480f, 480f, 160f, 0f }, new[] { tall.Width, tall.Height, tall.Corner.x, tall.Corner.y });
+	}
+}
