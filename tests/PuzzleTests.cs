@@ -92,6 +92,25 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void EveryLevelLoadsAndEachSolutionIsWonWithNumMatchesMoves()
+	{
+		for (int i = -1; i <= 28; i++) {
+			var level = new LevelManager ().LoadLevel (i);
+			Assert.True (level.NumSlots >= level.NumMatches, "level " + i);
+			for (int s = 0; s < level.Solutions.Count; s++) {
+				var taken = level.Initial.Except (level.Solutions [s]).ToArray ();
+				var placed = level.Solutions [s].Except (level.Initial).ToArray ();
+				Assert.True (taken.Length == level.NumMatches && placed.Length == level.NumMatches, "level " + i);
+				var puzzle = new Puzzle (level);
+				bool won = false;
+				puzzle.onLevelWon += () => won = true;
+				Tap (puzzle, taken.Concat (placed).ToArray ());
+				Assert.True (won, "level " + i);
+			}
+		}
+	}
+
+	[Fact]
 	public void TheLetterBoxIsCentredOnTheSpareSide()
 	{
 		var wide = LetterBox.Compute (6, 3, 760, 480);
