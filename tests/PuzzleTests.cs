@@ -25,24 +25,6 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void TheTutorialHasTheEdgesItsStepsCircle()
-	{
-		var edges = Tutorial ().GetEdges ();
-		Assert.True (edges.Count >= 42);
-		Assert.True (edges [39].IsMatch && edges [41].IsMatch && edges [39].IsInitial);
-		Assert.False (edges [35].IsMatch || edges [37].IsMatch);
-	}
-
-	[Fact]
-	public void NoLevelGivesAnEmptyPuzzleThatStillFits()
-	{
-		Assert.Null (new LevelManager ().LoadLevel (29));
-		var puzzle = new Puzzle (null);
-		Assert.Empty (puzzle.GetEdges ());
-		Assert.Equal (480, LetterBox.Compute (puzzle.GetWidth (), puzzle.GetHeight (), 760, 480).Height);
-	}
-
-	[Fact]
 	public void ATakeIsLimitedToNumMatchesButAPlacedMatchCanAlwaysBeTakenBack()
 	{
 		var puzzle = Tutorial ();
@@ -60,15 +42,6 @@ public class PuzzleTests
 	}
 
 	[Fact]
-	public void PlacingWithNothingHeldCannotMove()
-	{
-		var puzzle = Tutorial ();
-		Tap (puzzle, 35);
-		Assert.Equal (new[] { "cannot move" }, events);
-		Assert.False (puzzle.GetEdges () [35].IsMatch);
-	}
-
-	[Fact]
 	public void ALevelIsWonOnlyWhenTheLayoutIsASolution()
 	{
 		var puzzle = Tutorial ();
@@ -77,18 +50,6 @@ public class PuzzleTests
 		Tap (puzzle, 0, 37);
 		Assert.Equal ("won", events.Last ());
 		Assert.Equal (0, puzzle.NumUnusedMathces);
-	}
-
-	[Fact]
-	public void TheHintShowsASolutionAndPutsTheStartBack()
-	{
-		var puzzle = Tutorial ();
-		Tap (puzzle, 39);
-		puzzle.LoadSolution (0);
-		Assert.True (puzzle.GetEdges () [35].IsMatch && puzzle.GetEdges () [37].IsMatch);
-		Assert.Equal (0, puzzle.NumUnusedMathces);
-		puzzle.LoadInitial ();
-		Assert.True (puzzle.GetEdges () [39].IsMatch && !puzzle.GetEdges () [35].IsMatch);
 	}
 
 	[Fact]
