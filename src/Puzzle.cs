@@ -17,7 +17,7 @@ namespace PuzzleGame
 		List<Edge> edges = new List<Edge> ();
 
 		// Matches taken and not yet placed.
-		public int NumUnusedMathces { get; private set; }
+		public int NumUnusedMatches { get; private set; }
 
 		public Puzzle(Level level)
 		{
@@ -73,7 +73,7 @@ namespace PuzzleGame
 		{
 			foreach (var e in edges)
 				e.IsMatch = layout.Contains (e.Id);
-			NumUnusedMathces = 0;
+			NumUnusedMatches = 0;
 		}
 
 		public void ProcessEdge(Edge edge)
@@ -86,14 +86,14 @@ namespace PuzzleGame
 					return;
 				}
 				edge.IsMatch = false;
-				NumUnusedMathces++;
+				NumUnusedMatches++;
 				Changed ("Took the match from edge " + edge.Id);
-			} else if (NumUnusedMathces > 0) {
+			} else if (NumUnusedMatches > 0) {
 				edge.IsMatch = true;
-				NumUnusedMathces--;
+				NumUnusedMatches--;
 				Changed ("Placed a match on edge " + edge.Id);
 				var layout = edges.Where (e => e.IsMatch).Select (e => e.Id);
-				if (NumUnusedMathces == 0 && level.Solutions.Any (s => s.SetEquals (layout)))
+				if (NumUnusedMatches == 0 && level.Solutions.Any (s => s.SetEquals (layout)))
 					onLevelWon?.Invoke ();
 			} else {
 				onCannotMove?.Invoke ();

@@ -538,9 +538,9 @@ public class PuzzleUI : MonoBehaviour {
 
 		for (int j = 0; j < unusedSlots.Count; j++) {
 			var m = unusedSlots [j];
-			// The first NumUnusedMathces slots show as held matches. The rest show as empty
+			// The first NumUnusedMatches slots show as held matches. The rest show as empty
 			// outlines.
-			m.material = (j < puzzle.NumUnusedMathces) ? matchMaterial : lineMaterial;
+			m.material = (j < puzzle.NumUnusedMatches) ? matchMaterial : lineMaterial;
 		}
 	}
 

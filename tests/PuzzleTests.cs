@@ -30,7 +30,7 @@ public class PuzzleTests
 		var puzzle = Tutorial ();
 		Tap (puzzle, 39);
 		Assert.False (puzzle.GetEdges () [39].IsMatch);
-		Assert.Equal (1, puzzle.NumUnusedMathces);
+		Assert.Equal (1, puzzle.NumUnusedMatches);
 		Assert.Equal (new[] { "changed" }, events);
 
 		Tap (puzzle, 41, 10);
@@ -38,7 +38,7 @@ public class PuzzleTests
 		Assert.True (puzzle.GetEdges () [10].IsMatch);
 
 		Tap (puzzle, 0, 0);
-		Assert.Equal (2, puzzle.NumUnusedMathces);
+		Assert.Equal (2, puzzle.NumUnusedMatches);
 	}
 
 	[Fact]
@@ -49,7 +49,7 @@ public class PuzzleTests
 		Assert.DoesNotContain ("won", events);
 		Tap (puzzle, 0, 37);
 		Assert.Equal ("won", events.Last ());
-		Assert.Equal (0, puzzle.NumUnusedMathces);
+		Assert.Equal (0, puzzle.NumUnusedMatches);
 	}
 
 	[Fact]
