@@ -442,18 +442,18 @@ public class PuzzleUI : MonoBehaviour {
 
 		puzzle.onLevelWon += () => {
 			Debug.Log ("LEVEL WON!");
-			string buttonSize = string.Empty;
+			string unlockMessage = string.Empty;
 			// LastUnlocked only moves forward. Replaying an earlier level never lowers it or shows
 			// an unlock message.
 			if(State.LastUnlocked < State.SelectedLevel + 1)
 			{
 				State.LastUnlocked = State.SelectedLevel + 1;
-				buttonSize = "\nLevel " + (State.LastUnlocked + 1) + " unlocked";
+				unlockMessage = "\nLevel " + (State.LastUnlocked + 1) + " unlocked";
 				canRight = true;
 				rightButton.SetActive(true);
 			}
 
-			ShowInfoText("Congratulations!" + buttonSize);
+			ShowInfoText("Congratulations!" + unlockMessage);
 			isLevelFinished = true;
 			wonTime = Time.time;
 		};
@@ -477,10 +477,10 @@ public class PuzzleUI : MonoBehaviour {
 		int i = 0;
 		foreach (var e in edges) {
 			
-			Vector2 p2 = new Vector2 (e.Start.X * cellWidth, e.Start.Y * cellHeight) + letterBox.Corner;
-			Vector2 p1 = new Vector2 (e.End.X * cellWidth, e.End.Y * cellHeight) + letterBox.Corner;
+			Vector2 start = new Vector2 (e.Start.X * cellWidth, e.Start.Y * cellHeight) + letterBox.Corner;
+			Vector2 end = new Vector2 (e.End.X * cellWidth, e.End.Y * cellHeight) + letterBox.Corner;
 
-			Vector2[] coords = new Vector2[]{ p2, p1 };
+			Vector2[] coords = new Vector2[]{ start, end };
 
 			var vl = VectorLine.MakeLine ("Edge" + e.Id, coords);
 			i++;
