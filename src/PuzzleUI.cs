@@ -193,7 +193,7 @@ public class PuzzleUI : MonoBehaviour {
 		var lab = label.GetComponent<UILabel> ();
 		lab.text = text;
 
-		ResizeLabelBG (tooltipBackground.GetComponent<UISprite>(), GameObject.Find ("InfoLabel").GetComponent<UILabel>() );
+		ResizeLabelBG (tooltipBackground.GetComponent<UISprite>(), lab );
 		label.transform.parent = prevParent;
 		// The measured size is stretched 1.2× wide and 1.8× tall for extra margin.
 		tooltipBackground.transform.SetLocalScale (1.2f, 1.8f, 1f);
@@ -308,8 +308,7 @@ public class PuzzleUI : MonoBehaviour {
 		canLeft = State.SelectedLevel >= 0;
 
 		canRight = State.SelectedLevel < State.LastUnlocked;
-		UILabel l = GameObject.Find ("ShowHintButtonLabel").GetComponent<UILabel>();
-		hintTemplate = l.text;
+		hintTemplate = GameObject.Find ("ShowHintButtonLabel").GetComponent<UILabel>().text;
 
 		UIEventListener.Get (GameObject.Find ("RateUsButton")).onClick += (go) => {
 			Application.OpenURL("market://details?id=com.lorbenor.matchstickpuzzles");
@@ -357,13 +356,7 @@ public class PuzzleUI : MonoBehaviour {
 			Application.LoadLevel (0);
 		};
 
-		GameObject l2 = GameObject.Find ("LevelLabel");
-		UILabel lbl = l2.GetComponent<UILabel> ();
-		lbl.text = levelName;
-
-		var bg = GameObject.Find ("Background");
-
-		var menuButton = GameObject.Find ("MenuButton");
+		GameObject.Find ("LevelLabel").GetComponent<UILabel> ().text = levelName;
 
 		rightButton = GameObject.Find ("RightArrow");
 		leftButton = GameObject.Find ("LeftArrow");
@@ -463,8 +456,7 @@ public class PuzzleUI : MonoBehaviour {
 
 		// Match thickness is a tenth of a cell's height. The hit radius and the slot spacing both
 		// scale from it.
-		float matchWidth = cellHeight / 10f;
-		this.matchWidth = matchWidth;
+		matchWidth = cellHeight / 10f;
 		VectorLine.SetLineParameters (Color.red, null, matchWidth, 0f, 0, LineType.Discrete, Joins.None);
 
 
@@ -597,7 +589,7 @@ public class PuzzleUI : MonoBehaviour {
 		// turns on Cheat, which makes later hints skip the rewarded video.
 		if (Input.GetMouseButtonUp (0) && Time.time > cheatStartTime + 10) {
 			ShowInfoText ("All puzzles unlocked");
-			State.LastUnlocked = State.LastUnlocked = 28;
+			State.LastUnlocked = 28;
 			State.Cheat = true;
 		}
 
@@ -739,9 +731,6 @@ public class PuzzleUI : MonoBehaviour {
 		// This allocates 40 points for a 20-segment circle, because discrete lines use two points
 		// per segment.
 		tutorialLine = new VectorLine ("Square", new Vector2[40], null, 3f);
-		float circleWidth = cellWidth / 4f;
-		float width = -circleWidth / 2;
-		float height = -width;
 
 		var p1 = el.Line.points2[0];
 		var p2 = el.Line.points2[1];
