@@ -8,7 +8,7 @@ using Xunit;
 // The start and the saved settings are shared by the whole program, so tests run one at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// The jobs of the game, played through the start as typed commands, each from a fresh working folder.
+// What a player does, played through the start as typed commands, each from a fresh working folder.
 public class PlayerTests
 {
 	StringWriter output = new StringWriter ();
